@@ -61,8 +61,6 @@ public class cardsB : MonoBehaviour
         log = canvas.GetComponent<Transform>().Find("log").GetComponent<TMPro.TextMeshProUGUI>();
         Score_Player_One = canvas.GetComponent<Transform>().Find("Player_One_Score").GetComponent<TMPro.TextMeshProUGUI>();
         Score_Player_Two = canvas.GetComponent<Transform>().Find("Player_Two_Score").GetComponent<TMPro.TextMeshProUGUI>();
-        Score_Player_One.text = "Player One Card : " + Convert.ToString(PlayerOneCards.Count);
-        Score_Player_Two.text = "Player Two Card : " + Convert.ToString(PlayerTwoCards.Count);
 
         foreach(GameObject c in cards)
         {
@@ -77,6 +75,8 @@ public class cardsB : MonoBehaviour
         {
             PlayerTwoCards.Add(list[x]);
         }
+        Score_Player_One.text = "Player One Card : " + Convert.ToString(PlayerOneCards.Count);
+        Score_Player_Two.text = "Player Two Card : " + Convert.ToString(PlayerTwoCards.Count);
     }
     public void gameLoop()
     {
@@ -153,11 +153,11 @@ public class cardsB : MonoBehaviour
             for (int i = 0; i < 3; i++)
             {
                 //Three Player One cards
-                warTable_PlayerOne[i] = PlayerOneCards[i];
-                PlayerOneCards.RemoveAt(i);
+                warTable_PlayerOne[i] = PlayerOneCards[0];
+                PlayerOneCards.RemoveAt(0);
                 //Three player two cards
-                warTable_PlayerTwo[i] = PlayerTwoCards[i];
-                PlayerTwoCards.RemoveAt(i);
+                warTable_PlayerTwo[i] = PlayerTwoCards[0];
+                PlayerTwoCards.RemoveAt(0);
             }
             for (int i = 0; i < 3; i++)
             {
