@@ -17,7 +17,7 @@ namespace UnityEngine
         public static List<GameObject> objects = new List<GameObject>();
         public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static bool quit;
-        public static double time;
+        static double time;
         internal static List<(MonoBehaviour owner, IEnumerator routine, double at)> coroutines = new List<(MonoBehaviour, IEnumerator, double)>();
 
         internal static void Step(MonoBehaviour owner, IEnumerator routine)

@@ -106,12 +106,19 @@ public class MenuTests
     }
 
     [Fact]
-    public void VolumeAndFullscreenTellTheEngine()
+    public void VolumeSetsTheMixer()
     {
         Program.Type("Settings");
         Program.Type("Volume -20");
+        Assert.EndsWith("volume -20", Program.Shown());
+    }
+
+    [Fact]
+    public void FullscreenSetsTheScreen()
+    {
+        Program.Type("Settings");
         Program.Type("Fullscreen false");
-        Assert.EndsWith("fullscreen False, volume -20", Program.Shown());
+        Assert.False(Screen.fullScreen);
     }
 
     [Fact]
