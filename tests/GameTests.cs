@@ -89,15 +89,36 @@ public class GameTests
         Assert.Equal(0, OnTable("2 of Spades"));
     }
 
-    [Fact]
-    public void ATieTakesTheLastThreeCardsOfAPlayer()
+    [Theory]
+    [InlineData("7 of Hearts, 2 of Hearts, 3 of Hearts")]
+    [InlineData("7 of Hearts, 2 of Hearts")]
+    public void ATieTakesTheLastCardsOfAPlayerAndTheGameIsOver(string held)
     {
-        Deal("7 of Hearts, 2 of Hearts, 3 of Hearts", "7 of Spades", 3);
+        Deal(held, "7 of Spades", Cards(held).Length);
         Program.Type("Play");
         Assert.Equal("WAR TIME, three cards on the table", deck.log.text);
         Assert.Empty(deck.PlayerOneCards);
-        Assert.Equal(46, deck.PlayerTwoCards.Count);
+        Assert.Equal(49 - Cards(held).Length, deck.PlayerTwoCards.Count);
         Assert.Equal(6, OnTable("Hidden card"));
+        Program.Type("wait 3");
+        Program.Type("Play");
+        Assert.Equal("WAR TIME, three cards on the table", deck.log.text);
+    }
+
+    [Fact]
+    public void ASecondTieAddsToTheWarOnTheTable()
+    {
+        Deal("7 of Hearts, 2 of Hearts, 3 of Hearts", "7 of Spades, 2 of Spades, 3 of Spades");
+        Program.Type("Play");
+        Program.Type("wait 3");
+        Deal("9 of Hearts", "9 of Spades");
+        Program.Type("Play");
+        Assert.Equal(6, OnTable("Hidden card"));
+        Program.Type("wait 3");
+        Deal("King of Hearts", "4 of Clubs");
+        Program.Type("Play");
+        AllCardsHeld();
+        Assert.Equal(0, OnTable("Hidden card"));
     }
 
     [Fact]

@@ -18,8 +18,8 @@ public class cardsB : MonoBehaviour
     //To keep track of the war time clones
     private GameObject[] clones = new GameObject[2];
     //the cards for the war - the hidden cards and the true value
-    private GameObject[] warTable_PlayerOne = new GameObject[3];
-    private GameObject[] warTable_PlayerTwo = new GameObject[3];
+    private List<GameObject> warTable_PlayerOne = new List<GameObject>();
+    private List<GameObject> warTable_PlayerTwo = new List<GameObject>();
 
     //All for the war time
     public Button thePlayButton;
@@ -80,6 +80,11 @@ public class cardsB : MonoBehaviour
     }
     public void gameLoop()
     {
+        //A player with no cards left has lost, the game is over
+        if (PlayerOneCards.Count == 0 || PlayerTwoCards.Count == 0)
+        {
+            return;
+        }
         log.text = "";
    
         for(int i = 0; i < 2; i++)
@@ -112,7 +117,7 @@ public class cardsB : MonoBehaviour
 
             if (isWar)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < warTable_PlayerOne.Count; i++)
                 {
                     PlayerOneCards.Add(warTable_PlayerOne[i]);
                     PlayerOneCards.Add(warTable_PlayerTwo[i]);
@@ -137,7 +142,7 @@ public class cardsB : MonoBehaviour
 
             if (isWar)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < warTable_PlayerOne.Count; i++)
                 {
                     PlayerTwoCards.Add(warTable_PlayerTwo[i]);
                     PlayerTwoCards.Add(warTable_PlayerOne[i]);
@@ -152,18 +157,27 @@ public class cardsB : MonoBehaviour
 
             for (int i = 0; i < 3; i++)
             {
-                //Three Player One cards
-                warTable_PlayerOne[i] = PlayerOneCards[0];
-                PlayerOneCards.RemoveAt(0);
+                //Three Player One cards, or the last ones, added to a war still on the table
+                if (PlayerOneCards.Count > 0)
+                {
+                    warTable_PlayerOne.Add(PlayerOneCards[0]);
+                    PlayerOneCards.RemoveAt(0);
+                }
                 //Three player two cards
-                warTable_PlayerTwo[i] = PlayerTwoCards[0];
-                PlayerTwoCards.RemoveAt(0);
+                if (PlayerTwoCards.Count > 0)
+                {
+                    warTable_PlayerTwo.Add(PlayerTwoCards[0]);
+                    PlayerTwoCards.RemoveAt(0);
+                }
             }
             for (int i = 0; i < 3; i++)
             {
+                //The hidden cards of a war still on the table make way
+                Destroy(hiddenClones[i]);
                 hiddenClone = Instantiate(hiddenCard, Hidden_Spawn_PlayerOne[i].transform);
                 hiddenClones[i] = hiddenClone;
 
+                Destroy(hiddenClones[3 + i]);
                 hiddenClone = Instantiate(hiddenCard, Hidden_Spawn_PlayerTwo[i].transform);
                 hiddenClones[3 + i] = hiddenClone;
             }
@@ -238,6 +252,9 @@ public class cardsB : MonoBehaviour
             //KEep track of this war scene
             warClones[i] = Clone;
         }
+        //The war table is in the winner's hand now
+        warTable_PlayerOne.Clear();
+        warTable_PlayerTwo.Clear();
         //Time for user review
         yield return new WaitForSeconds(5);
         //Time for cleanUp.
