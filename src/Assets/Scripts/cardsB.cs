@@ -126,7 +126,7 @@ public class cardsB : MonoBehaviour
                 isWar = false;
             }
             
-            StartCoroutine(Coroutine());
+            StartCoroutine(endRound());
         }
         else if (PlayerTwoCards[0].GetComponent<CardProperty>().attackPower > PlayerOneCards[0].GetComponent<CardProperty>().attackPower)
         {
@@ -151,7 +151,7 @@ public class cardsB : MonoBehaviour
                 isWar = false;
             }
 
-            StartCoroutine(Coroutine());
+            StartCoroutine(endRound());
         }
         else if (PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower || PlayerOneCards[0].GetComponent<CardProperty>().attackPower == PlayerTwoCards[0].GetComponent<CardProperty>().attackPower){
 
@@ -187,7 +187,7 @@ public class cardsB : MonoBehaviour
             //For user review
             Debug.Log("TIE");
             log.text = "WAR TIME, three cards on the table";
-            StartCoroutine(Coroutine());
+            StartCoroutine(endRound());
 
         }
         else
@@ -219,7 +219,7 @@ public class cardsB : MonoBehaviour
         Score_Player_One.text = "Player One Card : " + Convert.ToString(PlayerOneCards.Count);
         buttonPresses++;
     }
-    IEnumerator Coroutine()
+    IEnumerator endRound()
     {
         yield return new WaitForSeconds(3);
         for (int i = 0; i < clones.Length; i++)
